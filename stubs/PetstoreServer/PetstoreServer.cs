@@ -77,10 +77,8 @@ namespace PetstoreStub
         private int Handle(string method, string[] path, NameValueCollection query, string contentType, byte[] body, out object answer)
         {
             answer = null;
-            long id = 0;
             var route = method + " " + string.Join("/", path.Select(s => long.TryParse(s, out _) ? "{id}" : s));
-            foreach (var segment in path)
-                long.TryParse(segment, out id);
+            var id = path.Where(s => long.TryParse(s, out _)).Select(long.Parse).LastOrDefault();
             switch (route)
             {
                 case "POST pet":
