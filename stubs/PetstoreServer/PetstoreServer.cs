@@ -21,10 +21,12 @@ namespace PetstoreStub
         private readonly Dictionary<long, JObject> _orders = new Dictionary<long, JObject>();
         private readonly Dictionary<string, JObject> _users = new Dictionary<string, JObject>();
         private readonly object _lock = new object();
+        private readonly string _basePath;
 
         /// <summary>Starts serving under the prefix, for example http://127.0.0.1:5000/v2/.</summary>
         public PetstoreServer(string prefix)
         {
+            _basePath = new Uri(prefix).AbsolutePath;
             _listener.Prefixes.Add(prefix);
             _listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
@@ -61,7 +63,7 @@ namespace PetstoreStub
                 request.InputStream.CopyTo(buffer);
                 body = buffer.ToArray();
             }
-            var path = request.Url.AbsolutePath.Substring(new Uri(_listener.Prefixes.First()).AbsolutePath.Length).Trim('/').Split('/');
+            var path = request.Url.AbsolutePath.Substring(_basePath.Length).Trim('/').Split('/');
             int status;
             object answer;
             lock (_lock)
