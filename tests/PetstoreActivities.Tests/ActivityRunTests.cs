@@ -57,6 +57,23 @@ namespace PetstoreActivities.Tests
             var alone = new WebRequestHandler();
             Create(new Authentication { ClientCertificate = path }, alone);
             Assert.Equal("CN=petstore-test", ((X509Certificate)Assert.Single(alone.ClientCertificates)).Subject);
+
+            // A subject name is looked up in the personal store, where client certificates live.
+            var store = new X509Store(StoreName.My);
+            store.Open(OpenFlags.ReadWrite);
+            var certificate = new X509Certificate2(path);
+            store.Add(certificate);
+            try
+            {
+                var byName = new WebRequestHandler();
+                Create(new Authentication { ClientCertificate = "petstore-test" }, byName);
+                Assert.Equal("CN=petstore-test", ((X509Certificate)Assert.Single(byName.ClientCertificates)).Subject);
+            }
+            finally
+            {
+                store.Remove(certificate);
+                store.Close();
+            }
         }
 
         [Fact]

@@ -63,12 +63,10 @@ namespace UiPath.WebClient.Activities.Generator.Swagger
         /// </summary>
         [Category("OAuth2")]
         [OverloadGroup("OAuth2")]
-        [RequiredArgument]
         public InArgument<string> OAuth2Token { get; set; }
 
         [Category("OAuth2")]
         [OverloadGroup("OAuth2")]
-        [RequiredArgument]
         public InArgument<string> BearerToken { get; set; }
 
         public InArgument<Dictionary<string, string>> Headers { get; set; }

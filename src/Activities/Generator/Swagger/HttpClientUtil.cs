@@ -81,7 +81,7 @@ namespace UiPath.WebClient.Activities.Generator.Swagger
 			}
 			else
 			{
-				var store = new X509Store(StoreName.Root);
+				var store = new X509Store(StoreName.My);
 				store.Open(OpenFlags.ReadOnly);
 
 				// Only the first match is used when several certificates share the subject name;
